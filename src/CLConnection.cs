@@ -17,7 +17,6 @@ namespace CL.DBUtility
 		private DbTransaction _transaction;
 		private DBProviderEnum _dbProvider;
 		private bool _openedByTransaction;
-		private bool _isPassivityConnect;
 
 		/// <summary>
 		/// Makes the provider's connection from the string; it stays closed until used.
@@ -41,9 +40,6 @@ namespace CL.DBUtility
 			{
 				_connection = new OleDbConnection(connectionString);
 			}
-			// Made here from a connection string and opened only when used, so adapters built on
-			// a connection with no connection string may be re-pointed at it.
-			_isPassivityConnect = true;
 		}
 
 		public DbConnection Connection
@@ -79,9 +75,13 @@ namespace CL.DBUtility
 			get { return _connection; }
 		}
 
+		/// <summary>
+		/// Every CLConnection is made from a connection string and opened only when used, so
+		/// adapters built on a connection with no connection string may be re-pointed at it.
+		/// </summary>
 		public bool IsPassivityConnect
 		{
-			get { return _isPassivityConnect; }
+			get { return true; }
 		}
 
 		public void Open()
@@ -157,7 +157,6 @@ namespace CL.DBUtility
 			_transaction = value._transaction;
 			_dbProvider = value._dbProvider;
 			_openedByTransaction = value._openedByTransaction;
-			_isPassivityConnect = value._isPassivityConnect;
 		}
 	}
 }
