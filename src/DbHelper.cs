@@ -222,6 +222,7 @@ namespace CL.DBUtility
 			adapter.SelectCommand = NewCommand(connection, transaction, CommandType.Text, "SELECT * FROM " + tableName, null, null);
 			DataTable schema = new DataTable();
 			adapter.FillSchema(schema, SchemaType.Source);
+			DataColumn[] primaryKey = schema.PrimaryKey;
 			if (!string.IsNullOrEmpty(selectCommandFilterField))
 			{
 				adapter.SelectCommand.CommandText += " WHERE " + selectCommandFilterField + " = " + AddParameter(adapter.SelectCommand, selectCommandFilterField, DataRowVersion.Current);
@@ -241,14 +242,14 @@ namespace CL.DBUtility
 				}
 				columns.Add(column.ColumnName);
 				values.Add(AddParameter(adapter.InsertCommand, column.ColumnName, DataRowVersion.Current));
-				if (allowUpdatePrimaryKey || Array.IndexOf(schema.PrimaryKey, column) < 0)
+				if (allowUpdatePrimaryKey || Array.IndexOf(primaryKey, column) < 0)
 				{
 					assignments.Add(column.ColumnName + " = " + AddParameter(adapter.UpdateCommand, column.ColumnName, DataRowVersion.Current));
 				}
 			}
 			adapter.InsertCommand.CommandText = "INSERT INTO " + tableName + " (" + string.Join(", ", columns) + ") VALUES (" + string.Join(", ", values) + ")";
-			adapter.UpdateCommand.CommandText = "UPDATE " + tableName + " SET " + string.Join(", ", assignments) + KeyFilter(adapter.UpdateCommand, schema.PrimaryKey);
-			adapter.DeleteCommand.CommandText = "DELETE FROM " + tableName + KeyFilter(adapter.DeleteCommand, schema.PrimaryKey);
+			adapter.UpdateCommand.CommandText = "UPDATE " + tableName + " SET " + string.Join(", ", assignments) + KeyFilter(adapter.UpdateCommand, primaryKey);
+			adapter.DeleteCommand.CommandText = "DELETE FROM " + tableName + KeyFilter(adapter.DeleteCommand, primaryKey);
 			return adapter;
 		}
 
