@@ -224,7 +224,7 @@ namespace CL.SQLiteUtility
 				{
 					return SqlHelper.ExecuteDataTable((SqlConnection)(object)_conn.Connection, CommandType.StoredProcedure, spName, commandTimeout, (SqlParameter[])(object)commandParameters);
 				}
-				return SqlHelper.ExecuteDataTable((SqlTransaction)(object)_conn.Transaction, CommandType.StoredProcedure, spName, (SqlParameter[])(object)commandParameters);
+				return SqlHelper.ExecuteDataTable((SqlTransaction)(object)_conn.Transaction, CommandType.StoredProcedure, spName, commandTimeout, (SqlParameter[])(object)commandParameters);
 			}
 			if (_conn.DBProvider == DBProviderEnum.Oracle)
 			{
@@ -232,7 +232,7 @@ namespace CL.SQLiteUtility
 				{
 					return OracleHelper.ExecuteDataTable((OracleConnection)(object)_conn.Connection, CommandType.StoredProcedure, spName, commandTimeout, (OracleParameter[])(object)commandParameters);
 				}
-				return OracleHelper.ExecuteDataTable((OracleTransaction)(object)_conn.Transaction, CommandType.StoredProcedure, spName, (OracleParameter[])(object)commandParameters);
+				return OracleHelper.ExecuteDataTable((OracleTransaction)(object)_conn.Transaction, CommandType.StoredProcedure, spName, commandTimeout, (OracleParameter[])(object)commandParameters);
 			}
 			if (_conn.DBProvider == DBProviderEnum.SQLite)
 			{
@@ -240,13 +240,13 @@ namespace CL.SQLiteUtility
 				{
 					return SQLiteHelper.ExecuteDataTable((SQLiteConnection)(object)_conn.Connection, CommandType.StoredProcedure, spName, commandTimeout, (SQLiteParameter[])(object)commandParameters);
 				}
-				return SQLiteHelper.ExecuteDataTable((SQLiteTransaction)(object)_conn.Transaction, CommandType.StoredProcedure, spName, (SQLiteParameter[])(object)commandParameters);
+				return SQLiteHelper.ExecuteDataTable((SQLiteTransaction)(object)_conn.Transaction, CommandType.StoredProcedure, spName, commandTimeout, (SQLiteParameter[])(object)commandParameters);
 			}
 			if (!_conn.HasTransaction)
 			{
 				return OleDbHelper.ExecuteDataTable((OleDbConnection)(object)_conn.Connection, CommandType.StoredProcedure, spName, commandTimeout, (OleDbParameter[])(object)commandParameters);
 			}
-			return OleDbHelper.ExecuteDataTable((OleDbTransaction)(object)_conn.Transaction, CommandType.StoredProcedure, spName, (OleDbParameter[])(object)commandParameters);
+			return OleDbHelper.ExecuteDataTable((OleDbTransaction)(object)_conn.Transaction, CommandType.StoredProcedure, spName, commandTimeout, (OleDbParameter[])(object)commandParameters);
 		}
 
 		/// <summary>
@@ -590,7 +590,7 @@ namespace CL.SQLiteUtility
 			{
 				return ExecuteNonQuery(spName, CommandType.Text, commandParameters: commandParameters);
 			}
-			return ExecuteNonQuery(spName, CommandType.Text, commandParameters: commandParameters);
+			return ExecuteNonQuery(spName, CommandType.StoredProcedure, commandParameters: commandParameters);
 		}
 
 		/// <summary>

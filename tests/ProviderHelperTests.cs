@@ -1,6 +1,7 @@
 using System.Data;
 using System.Data.Common;
 using System.Data.SQLite;
+using System.Diagnostics;
 using System.IO;
 using CL.DBUtility;
 using CL.SQLiteUtility;
@@ -44,6 +45,18 @@ namespace Backend.Tests
 			Assert.Equal(2, data.ExecuteTable("SELECT * FROM Orders WHERE Customer = @c", Customer("Ann")).Rows.Count);
 			Assert.Equal(3, data.ExecuteTable("SELECT * FROM Orders", 5).Rows.Count);
 			Assert.Single(data.ExecuteTable("SELECT * FROM Orders WHERE Customer = @c", 5, Customer("Bob")).Rows);
+
+			using (SQLiteConnection locker = new SQLiteConnection(data.Connect.Connection.ConnectionString))
+			{
+				BaseData waiter = new BaseData(locker.ConnectionString + ";PrepareRetries=1000000;StepRetries=1000000", DBProviderEnum.SQLite);
+				locker.Open();
+				new SQLiteCommand("BEGIN EXCLUSIVE", locker).ExecuteNonQuery();
+				waiter.BeginTran(IsolationLevel.ReadCommitted);
+				Stopwatch waited = Stopwatch.StartNew();
+				Assert.Throws<SQLiteException>(() => waiter.ExecuteTable("SELECT * FROM Orders", 1, Customer("Ann")));
+				Assert.True(waited.Elapsed.TotalSeconds < 10);
+				waiter.RollbackTran();
+			}
 		}
 
 		[Fact]
