@@ -1,6 +1,5 @@
 namespace CL.SQLiteUtility
 {
-	using System.Runtime.CompilerServices;
 	using System.Data;
 	using System.Data.Common;
 	using System.Data.OleDb;
@@ -30,12 +29,10 @@ namespace CL.SQLiteUtility
 
 		public CLConnection Connect
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				return _conn;
 			}
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			set
 			{
 				// Assigning a connection with the same Handle does nothing, so the current
@@ -73,7 +70,6 @@ namespace CL.SQLiteUtility
 			}
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public BaseData(DatabaseType dbType)
 		{
 			// Both the connection string and the provider come from the same DatabaseType, so they
@@ -81,13 +77,11 @@ namespace CL.SQLiteUtility
 			_conn = new CLConnection(PubConstant.GetConnectionString(dbType), PubConstant.GetDBProvider(dbType));
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public BaseData(string connectionString, DBProviderEnum dbProvider)
 		{
 			_conn = new CLConnection(connectionString, dbProvider);
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public BaseData(CLConnection connection)
 		{
 			_conn = connection;
@@ -102,7 +96,6 @@ namespace CL.SQLiteUtility
 			return value == null ? null : value.Replace("'", "''");
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public DataTable ExecuteTable(string commandText)
 		{
 			if (_conn.DBProvider == DBProviderEnum.SqlServer)
@@ -144,7 +137,6 @@ namespace CL.SQLiteUtility
 		/// arguments at all, fails the cast with InvalidCastException. A null array passes the cast
 		/// as null.
 		/// </summary>
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public DataTable ExecuteTable(string spName, params DbParameter[] commandParameters)
 		{
 			if (_conn.DBProvider == DBProviderEnum.SqlServer)
@@ -181,7 +173,6 @@ namespace CL.SQLiteUtility
 		/// <summary>
 		/// Text query with an explicit command timeout.
 		/// </summary>
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public DataTable ExecuteTable(string commandText, int commandTimeout)
 		{
 			if (_conn.DBProvider == DBProviderEnum.SqlServer)
@@ -215,7 +206,6 @@ namespace CL.SQLiteUtility
 			return OleDbHelper.ExecuteDataTable((OleDbTransaction)(object)_conn.Transaction, CommandType.Text, commandText, commandTimeout);
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public DataTable ExecuteTable(string spName, int commandTimeout, params DbParameter[] commandParameters)
 		{
 			if (_conn.DBProvider == DBProviderEnum.SqlServer)
@@ -252,7 +242,6 @@ namespace CL.SQLiteUtility
 		/// <summary>
 		/// Same dispatch as ExecuteTable, but returns every result set as a DataSet.
 		/// </summary>
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public DataSet ExecuteDataset(string commandText)
 		{
 			DataSet dataSet = null;
@@ -300,7 +289,6 @@ namespace CL.SQLiteUtility
 			return dataSet;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public DataSet ExecuteDataset(string spName, params DbParameter[] commandParameters)
 		{
 			DataSet dataSet = null;
@@ -351,7 +339,6 @@ namespace CL.SQLiteUtility
 		/// <summary>
 		/// Returns the first column of the first row as produced by the provider helper.
 		/// </summary>
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public object ExecuteScalar(string commandText)
 		{
 			if (_conn.DBProvider == DBProviderEnum.SqlServer)
@@ -385,7 +372,6 @@ namespace CL.SQLiteUtility
 			return OleDbHelper.ExecuteScalar((OleDbTransaction)(object)_conn.Transaction, CommandType.Text, commandText);
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public object ExecuteScalar(string spName, params DbParameter[] commandParameters)
 		{
 			if (_conn.DBProvider == DBProviderEnum.SqlServer)
@@ -424,7 +410,6 @@ namespace CL.SQLiteUtility
 		/// are possible. The parameter array has the same typed-array requirement as the
 		/// stored-procedure overloads.
 		/// </summary>
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public object ExecuteScalar(string commandText, CommandType commandType, params DbParameter[] commandParameters)
 		{
 			if (_conn.DBProvider == DBProviderEnum.SqlServer)
@@ -462,7 +447,6 @@ namespace CL.SQLiteUtility
 		/// The returned reader is left open and the caller must close it. While it is open, the
 		/// connection is busy with it.
 		/// </summary>
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public DbDataReader ExecuteReader(string commandText)
 		{
 			if (_conn.DBProvider == DBProviderEnum.SqlServer)
@@ -499,7 +483,6 @@ namespace CL.SQLiteUtility
 		/// <summary>
 		/// Returns the affected-row count reported by the provider helper.
 		/// </summary>
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public int ExecuteNonQuery(string commandText)
 		{
 			if (_conn.DBProvider == DBProviderEnum.SqlServer)
@@ -533,7 +516,6 @@ namespace CL.SQLiteUtility
 			return OleDbHelper.ExecuteNonQuery((OleDbTransaction)(object)_conn.Transaction, CommandType.Text, commandText);
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public int ExecuteNonQuery(string commandText, int commandTimeout)
 		{
 			if (_conn.DBProvider == DBProviderEnum.SqlServer)
@@ -567,7 +549,6 @@ namespace CL.SQLiteUtility
 			return OleDbHelper.ExecuteNonQuery((OleDbTransaction)(object)_conn.Transaction, CommandType.Text, commandText, commandTimeout);
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public int ExecuteNonQuery(string spName, params DbParameter[] commandParameters)
 		{
 			if (_conn.DBProvider == DBProviderEnum.SqlServer)
@@ -597,7 +578,6 @@ namespace CL.SQLiteUtility
 		/// Caller chooses text or stored procedure. The parameter array has the same typed-array
 		/// requirement as the other overloads.
 		/// </summary>
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public int ExecuteNonQuery(string commandText, CommandType commandType, params DbParameter[] commandParameters)
 		{
 			if (_conn.DBProvider == DBProviderEnum.SqlServer)
@@ -631,7 +611,6 @@ namespace CL.SQLiteUtility
 			return OleDbHelper.ExecuteNonQuery((OleDbTransaction)(object)_conn.Transaction, commandType, commandText, (OleDbParameter[])(object)commandParameters);
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public int ExecuteNonQuery(string commandText, CommandType commandType, int commandTimeout, params DbParameter[] commandParameters)
 		{
 			if (_conn.DBProvider == DBProviderEnum.SqlServer)
@@ -669,7 +648,6 @@ namespace CL.SQLiteUtility
 		/// The adapter is bound to the current transaction when one exists, so its later Update
 		/// runs inside that transaction.
 		/// </summary>
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected DbDataAdapter CreateDataAdapter(string tableName, string selectCommandFilterField, bool allowUpdatePrimaryKey)
 		{
 			if (_conn.DBProvider == DBProviderEnum.SqlServer)
@@ -707,7 +685,6 @@ namespace CL.SQLiteUtility
 		/// The adapter must be the concrete adapter type for the current provider, or the cast
 		/// throws InvalidCastException.
 		/// </summary>
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected void UpdateDataSet(DbDataAdapter dataAdapter, DataTable dataTable, string tableName)
 		{
 			if (_conn.DBProvider == DBProviderEnum.SqlServer)
@@ -732,7 +709,6 @@ namespace CL.SQLiteUtility
 		/// Builds a fresh adapter for the table, passing an empty filter field and allowing
 		/// primary-key updates, then saves the table through it.
 		/// </summary>
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void UpdateDataTableNoDataAdpater(DataTable dataTable, string tableName)
 		{
 			try
@@ -756,7 +732,6 @@ namespace CL.SQLiteUtility
 		/// Re-points an adapter built earlier at the current connection and transaction before it
 		/// is reused. All four commands (select, update, insert and delete) must be non-null.
 		/// </summary>
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected void RepaireDataAdapterTransaction(DbDataAdapter dataAdapter)
 		{
 			// Only for a passive connection whose select command has an empty connection string.
@@ -784,7 +759,6 @@ namespace CL.SQLiteUtility
 		/// Save path for a caller-supplied adapter. The adapter is repaired first so it writes on
 		/// the live connection and transaction.
 		/// </summary>
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void UpdateDataTable(DbDataAdapter dataAdapter, DataTable dataTable, string tableName)
 		{
 			try
@@ -806,25 +780,21 @@ namespace CL.SQLiteUtility
 		/// Transaction state lives on the shared CLConnection, so every Execute method on this
 		/// instance joins it until CommitTran or RollbackTran.
 		/// </summary>
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public DbTransaction BeginTran()
 		{
 			return _conn.BeginTransaction();
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public DbTransaction BeginTran(IsolationLevel iso)
 		{
 			return _conn.BeginTransaction(iso);
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public virtual void CommitTran()
 		{
 			_conn.Commit();
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public virtual void RollbackTran()
 		{
 			_conn.Rollback();
@@ -836,7 +806,6 @@ namespace CL.SQLiteUtility
 		/// </summary>
 		public string ServerTime
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				if (_conn.DBProvider == DBProviderEnum.SqlServer)
@@ -862,7 +831,6 @@ namespace CL.SQLiteUtility
 		/// </summary>
 		public string LocalTime
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				string serverTime = ServerTime;
@@ -876,7 +844,6 @@ namespace CL.SQLiteUtility
 		/// </summary>
 		public string ServerTimeFunctionName
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				if (_conn.DBProvider == DBProviderEnum.SqlServer)
@@ -900,7 +867,6 @@ namespace CL.SQLiteUtility
 		/// other provider returns true without a query. The table name is escaped before it is
 		/// spliced into the query.
 		/// </summary>
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public bool ExistTable(string tableName)
 		{
 			if (_conn.DBProvider == DBProviderEnum.SqlServer)
@@ -926,7 +892,6 @@ namespace CL.SQLiteUtility
 		/// SQL Server uses a query. Access and SQLite read the column schema from the connection.
 		/// Any other provider returns true without a check.
 		/// </summary>
-		[MethodImpl(MethodImplOptions.NoInlining)]
         public bool ExistCol(string tableName, string colname)
         {
             if (this._conn.DBProvider == DBProviderEnum.SqlServer)
@@ -1010,7 +975,6 @@ namespace CL.SQLiteUtility
 			return false;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public string GetDateFilterInSql(string date)
 		{
 			// An empty date returns a fixed fragment before the provider is checked, so it is the
@@ -1042,7 +1006,6 @@ namespace CL.SQLiteUtility
 		/// The false literal is the same for every provider. Only Access uses a different true
 		/// literal.
 		/// </summary>
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public string GetBooleanValueInSql(bool value)
 		{
 			if (_conn.DBProvider == DBProviderEnum.SqlServer)
@@ -1074,7 +1037,6 @@ namespace CL.SQLiteUtility
 		/// </summary>
 		public string GetWithNoLockInSqlString
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				if (_conn.DBProvider == DBProviderEnum.SqlServer)
@@ -1094,7 +1056,6 @@ namespace CL.SQLiteUtility
 		/// </summary>
 		public string GetWithRowLockInSqlString
 		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
 				if (_conn.DBProvider == DBProviderEnum.SqlServer)
@@ -1114,7 +1075,6 @@ namespace CL.SQLiteUtility
 		/// ServerTimeFunctionName, evaluated by the database. Every caller-supplied value is
 		/// quote-escaped before it is spliced in.
 		/// </summary>
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void InsertLog(string objectname, string objectvalue, string descript)
 		{
 			ExecuteNonQuery(StringDecryptor.Decrypt(3592) + this.ServerTimeFunctionName + StringDecryptor.Decrypt(3736) + EscapeSqlLiteral(LoginInformation.LoginUserShowName) + StringDecryptor.Decrypt(3746) + EscapeSqlLiteral(objectname) + StringDecryptor.Decrypt(3746) + EscapeSqlLiteral(objectvalue) + StringDecryptor.Decrypt(3746) + EscapeSqlLiteral(descript) + StringDecryptor.Decrypt(3360));
@@ -1123,7 +1083,6 @@ namespace CL.SQLiteUtility
 		/// <summary>
 		/// Same as the overload above, but records the given user instead of the logged-in user.
 		/// </summary>
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void InsertLog(string objectname, string objectvalue, string descript, string user)
 		{
 			ExecuteNonQuery(StringDecryptor.Decrypt(3592) + this.ServerTimeFunctionName + StringDecryptor.Decrypt(3736) + EscapeSqlLiteral(user) + StringDecryptor.Decrypt(3746) + EscapeSqlLiteral(objectname) + StringDecryptor.Decrypt(3746) + EscapeSqlLiteral(objectvalue) + StringDecryptor.Decrypt(3746) + EscapeSqlLiteral(descript) + StringDecryptor.Decrypt(3360));
@@ -1132,13 +1091,11 @@ namespace CL.SQLiteUtility
 		/// <summary>
 		/// Uses the primary field as the displayed field.
 		/// </summary>
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void InsertLog(DataRow rowMain, string voucherName, string primaryFieldName, CL.Entity.DataState state)
 		{
 			this.InsertLog(rowMain, voucherName, primaryFieldName, primaryFieldName, state);
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void InsertLog(DataRow rowMain, string voucherName, string primaryFieldName, string showFieldName, CL.Entity.DataState state)
 		{
 			// Only an empty showFieldName falls back to the primary field. A null one throws at
