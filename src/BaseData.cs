@@ -900,13 +900,13 @@ namespace CL.SQLiteUtility
             }
             if (this._conn.DBProvider == DBProviderEnum.Access)
             {
-                // The flag records whether this method opened the connection, so the finally block
+                // openedHere records whether this method opened the connection, so the finally block
                 // closes only what it opened. A connection the caller already had open, and any
                 // transaction on it, is left as it was.
-                bool flag = false;
+                bool openedHere = false;
                 if (this._conn.State == ConnectionState.Closed)
                 {
-                    flag = true;
+                    openedHere = true;
                     this._conn.Open();
                 }
                 try
@@ -923,7 +923,7 @@ namespace CL.SQLiteUtility
                 }
                 finally
                 {
-                    if (flag)
+                    if (openedHere)
                     {
                         this._conn.Close();
                     }
@@ -931,10 +931,10 @@ namespace CL.SQLiteUtility
             }
             if (this._conn.DBProvider == DBProviderEnum.SQLite)
             {
-                bool flag = false;
+                bool openedHere = false;
                 if (this._conn.State == ConnectionState.Closed)
                 {
-                    flag = true;
+                    openedHere = true;
                     this._conn.Open();
                 }
                 try
@@ -946,7 +946,7 @@ namespace CL.SQLiteUtility
                 }
                 finally
                 {
-                    if (flag)
+                    if (openedHere)
                     {
                         this._conn.Close();
                     }

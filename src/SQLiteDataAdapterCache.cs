@@ -27,18 +27,18 @@ namespace CL.SQLiteUtility
             SQLiteCommand updateCommand = originalDataAdapter.UpdateCommand.Clone() as SQLiteCommand;
             SQLiteCommand deleteCommand = originalDataAdapter.DeleteCommand.Clone() as SQLiteCommand;
 
-            SQLiteDataAdapter dataAdapteredClone = new SQLiteDataAdapter();
-            dataAdapteredClone.SelectCommand = selectCommand;
-            dataAdapteredClone.InsertCommand = insertCommand;
-            dataAdapteredClone.UpdateCommand = updateCommand;
-            dataAdapteredClone.DeleteCommand = deleteCommand;
-            return dataAdapteredClone;
+            SQLiteDataAdapter clonedDataAdapter = new SQLiteDataAdapter();
+            clonedDataAdapter.SelectCommand = selectCommand;
+            clonedDataAdapter.InsertCommand = insertCommand;
+            clonedDataAdapter.UpdateCommand = updateCommand;
+            clonedDataAdapter.DeleteCommand = deleteCommand;
+            return clonedDataAdapter;
         }
 
         /// <summary>
         /// The synchronized wrapper makes each single read or write thread-safe.
         /// </summary>
-        private static Hashtable cacheda = Hashtable.Synchronized(new Hashtable());
+        private static Hashtable cachedDataAdapters = Hashtable.Synchronized(new Hashtable());
         private static Hashtable cacheprimary = Hashtable.Synchronized(new Hashtable());
 
         /// <summary>
@@ -57,7 +57,7 @@ namespace CL.SQLiteUtility
             string key = databaseName + "[SQLSpliter]" + tableName;
             // Caches a copy rather than the caller's adapter. A second call for the same pair
             // replaces the earlier entry.
-            cacheda[key] = CloneDataAdapter(dataAdapter);
+            cachedDataAdapters[key] = CloneDataAdapter(dataAdapter);
         }
 
         /// <summary>
@@ -73,7 +73,7 @@ namespace CL.SQLiteUtility
 
             string key = databaseName + "[SQLSpliter]" + tableName;
 
-            SQLiteDataAdapter dataAdapter = cacheda[key] as SQLiteDataAdapter;
+            SQLiteDataAdapter dataAdapter = cachedDataAdapters[key] as SQLiteDataAdapter;
             if (dataAdapter == null)
             {
                 // Nothing cached for this pair.
