@@ -1104,18 +1104,18 @@ namespace CL.SQLiteUtility
 			{
 				showFieldName = primaryFieldName;
 			}
-			if (state == (CL.Entity.DataState.Insert))
+			if (state == CL.Entity.DataState.Insert)
 			{
 				this.InsertLog(voucherName, rowMain[primaryFieldName].ToString(), StringDecryptor.Decrypt(3756) + rowMain[showFieldName].ToString());
 			}
-			else if (state == (CL.Entity.DataState.Update))
+			else if (state == CL.Entity.DataState.Update)
 			{
 				// The row must have an Original version, otherwise reading it throws
 				// VersionNotFoundException. The new value is appended only when it differs from
 				// the original as text.
 				this.InsertLog(voucherName, rowMain[primaryFieldName].ToString(), StringDecryptor.Decrypt(3766) + rowMain[showFieldName, DataRowVersion.Original].ToString() + ((rowMain[showFieldName, DataRowVersion.Original].ToString() != rowMain[showFieldName].ToString()) ? (StringDecryptor.Decrypt(3776) + rowMain[showFieldName].ToString()) : ""));
 			}
-			else if (state == (CL.Entity.DataState.Delete))
+			else if (state == CL.Entity.DataState.Delete)
 			{
 				// A deleted row can be read only through its Original version; reading the current
 				// version throws DeletedRowInaccessibleException. Any other state writes no log
