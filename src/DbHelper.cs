@@ -131,10 +131,12 @@ namespace CL.DBUtility
 		}
 
 		/// <summary>
-		/// Writes the table's changes through the adapter, whose commands name the table.
+		/// Writes the table's changes through the adapter, whose commands name the table. The rows
+		/// keep their states: accepting them is left to the caller.
 		/// </summary>
 		public static void UpdateDataset(TAdapter dataAdapter, DataTable dataTable, string tableName)
 		{
+			dataAdapter.AcceptChangesDuringUpdate = false;
 			dataAdapter.Update(dataTable);
 		}
 

@@ -107,8 +107,20 @@ namespace Backend.Tests
 
 			data.UpdateDataTableNoDataAdpater(table, "Orders");
 
-			Assert.Equal("1:11 3:30 4:40", data.ExecuteScalar("SELECT group_concat(Id || ':' || Amount, ' ') FROM (SELECT * FROM Orders ORDER BY Id)"));
+			string rows = "SELECT group_concat(Id || ':' || Amount, ' ') FROM (SELECT * FROM Orders ORDER BY Id)";
+			Assert.Equal("1:11 3:30 4:40", data.ExecuteScalar(rows));
 			Assert.Equal(DataRowState.Unchanged, table.Rows[0].RowState);
+
+			// A save that is rolled back leaves the changes in the table, and the next save writes them.
+			table.Rows[0]["Amount"] = 12;
+			table.Rows[1].Delete();
+			table.Rows.Add(5L, "Di", 50L);
+			data.BeginTran();
+			data.UpdateDataTableNoDataAdpater(table, "Orders");
+			data.RollbackTran();
+			Assert.Equal("1:11 3:30 4:40", data.ExecuteScalar(rows));
+			data.UpdateDataTableNoDataAdpater(table, "Orders");
+			Assert.Equal("1:12 4:40 5:50", data.ExecuteScalar(rows));
 		}
 
 		[Fact]
